@@ -245,7 +245,7 @@ namespace UnityEngine
     // One fixed seed, so that a play can be repeated.
     public static class Random
     {
-        static System.Random random;
+        static System.Random random = new System.Random(1);
 
         public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
 
