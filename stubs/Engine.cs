@@ -162,8 +162,7 @@ namespace UnityEngine
                     d.components.ForEach(c => c.destroyed = true);
                 }
                 routines.RemoveAll(r => r.owner.destroyed);
-                g.transform.parent = null;
-                roots.Remove(g);
+                if (g.transform.parent == null) roots.Remove(g); else g.transform.parent.children.Remove(g.transform);
             }
             else if (obj is Component c)
             {

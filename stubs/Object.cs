@@ -43,7 +43,6 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(original.name, original.transform.GetType()) { activeSelf = original.activeSelf };
             CopyFields(original.transform, copy.transform);
-            copy.transform.localRotation = original.transform.localRotation;
             foreach (Component c in original.components.Where(c => !(c is Transform)))
             {
                 Component n = (Component)Activator.CreateInstance(c.GetType(), true);
