@@ -100,7 +100,8 @@ public class Soundmanagement : Entrust
     //重置音乐
     private void ResetMusic(bool M)
     {
-        // Clips are paired with names by position; only those whose name matches are unloaded.
+        // Clips are paired with names by position; only those whose name matches are unloaded, and a
+        // clip missing from Resources is null and skipped.
         int i = 0;
         if (M)
         {
@@ -108,10 +109,11 @@ public class Soundmanagement : Entrust
             {
                 if (i < mainM.Length)
                 {
-                    if (name.name == mainM[i++])
+                    if (name != null && name.name == mainM[i])
                     {
                         Resources.UnloadAsset(name);
                     }
+                    i++;
                 }
             }
         }
@@ -121,10 +123,11 @@ public class Soundmanagement : Entrust
             {
                 if (i < sceneM.Length)
                 {
-                    if (name.name == sceneM[i++])
+                    if (name != null && name.name == sceneM[i])
                     {
                         Resources.UnloadAsset(name);
                     }
+                    i++;
                 }
             }
         }

@@ -116,9 +116,8 @@ public class UiOperation : Singleton<UiOperation>
         List<KeyValuePair<bool, GameObject>> list = finduilist(node);
         for (int i = 0; i < list.Count; i++)
         {
-            // A destroyed GameObject throws here when its name is read rather than returning null,
-            // so stale entries end this loop with an exception.
-            if (list[i].Value.name != null)
+            // A destroyed GameObject compares equal to null, so its stale entry is dropped below.
+            if (list[i].Value != null)
             {
                 // Matches by GameObject name; every other entry of the same type is hidden.
                 if (list[i].Value.name == name)

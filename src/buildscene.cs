@@ -118,9 +118,9 @@ public class buildscene : MonoBehaviour
     {
         if (obj.Count > 0)
         {
-            // Random.Range with int bounds excludes the upper bound, so the last entry in the pool
-            // is never picked here.
-            int ji = Random.Range(0, obj.Count - 1);
+            // Random.Range with int bounds excludes the upper bound, so any entry in the pool may be
+            // picked here.
+            int ji = Random.Range(0, obj.Count);
             obj[ji].SetActive(true);
             obj[ji].transform.eulerAngles = new Vector3(0, ang, 0);
             Besselcurve bs = obj[ji].GetComponent<Besselcurve>();
@@ -134,7 +134,7 @@ public class buildscene : MonoBehaviour
             chushiweizhi = obj[ji].transform.position + new Vector3(bs_shuxing2.x * Mathf.Cos(hu) + bs_shuxing2.z * Mathf.Sin(hu), 0, -bs_shuxing2.x * Mathf.Sin(hu) + bs_shuxing2.z * Mathf.Cos(hu));
 
             //生成遮挡物体
-            int yi = Random.Range(0, yinzhai.Count - 1); //生成一个随机索引
+            int yi = Random.Range(0, yinzhai.Count); //生成一个随机索引
             yinzhai[yi].SetActive(true);
             yinzhai[yi].transform.position = obj[ji].transform.position;
             yinzhai[yi].transform.rotation = obj[ji].transform.rotation;

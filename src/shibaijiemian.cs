@@ -15,9 +15,9 @@ public class shibaijiemian : Entrust {
 
     private void OnEnable()
     {
-        // First run stores 0 and shows 0 without comparing against this score.
+        // First run stores this score and shows 0 as the earlier best.
         if (!PlayerPrefs.HasKey("lishi")) {
-            PlayerPrefs.SetInt("lishi", 0);
+            PlayerPrefs.SetInt("lishi", (int)Singleton<data>.Instance.chengji);
             ls.text = "0";
         }
         else

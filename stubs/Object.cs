@@ -12,7 +12,8 @@ namespace UnityEngine
         string objectName;
         internal bool destroyed;
 
-        public virtual string name { get => objectName; set => objectName = value; }
+        // As in the engine, a destroyed object's name can no longer be read.
+        public virtual string name { get => destroyed ? throw new InvalidOperationException("The object was destroyed") : objectName; set => objectName = value; }
 
         // A destroyed object compares equal to null, as in the engine.
         public static bool operator ==(Object a, Object b)

@@ -216,6 +216,10 @@ public class GameTests
         Do("click shibaijiemian/tuichu");
         Assert.True(Shows("mainui/zhucaidan"));
         Assert.False(Shows("sceneui"));
+        // A panel destroyed, as by a scene change, does not keep the failure screen from opening.
+        StartRun();
+        UnityEngine.Object.Destroy(GameObject.Find("zhumiamban"));
+        Crash();
     }
 
     [Fact]
