@@ -40,16 +40,14 @@ public class Soundmanagement : Entrust
             {
                 // A name not found in Resources adds null, keeping indices aligned with the name
                 // array.
-                AudioClip au = (AudioClip)Resources.Load(name, typeof(AudioClip));
-                audioclip.Add(au);
+                audioclip.Add((AudioClip)Resources.Load(name, typeof(AudioClip)));
             }
         }
         else
         {
             foreach (string name in sceneM)
             {
-                AudioClip au = (AudioClip)Resources.Load(name, typeof(AudioClip));
-                audioclip.Add(au);
+                audioclip.Add((AudioClip)Resources.Load(name, typeof(AudioClip)));
             }
         }
     }

@@ -63,10 +63,9 @@ public class UiOperation : Singleton<UiOperation>
     /// <param name="action">委托函数</param>
     public void AddDelegate(data.State state, Action action)
     {
-        KeyValuePair<data.State, Action> temp = new KeyValuePair<data.State, Action>(state, action);
         // Adding the same handler twice makes it run twice; nothing removes a handler except an
         // exception.
-        Instance.DelegateInvocation.Add(temp);
+        Instance.DelegateInvocation.Add(new KeyValuePair<data.State, Action>(state, action));
     }
     #endregion
 
@@ -78,8 +77,7 @@ public class UiOperation : Singleton<UiOperation>
     /// <param name="act">是否激活</param>
     public void addUIobj(data.Node node, GameObject obj, bool act)
     {
-        List<KeyValuePair<bool, GameObject>> temp = finduilist(node);
-        addui(temp, obj, act);
+        addui(finduilist(node), obj, act);
     }
     /// <summary>
     /// 搜索添加的列表
@@ -102,8 +100,7 @@ public class UiOperation : Singleton<UiOperation>
     }
     void addui(List<KeyValuePair<bool, GameObject>> list, GameObject obj, bool act)
     {
-        KeyValuePair<bool, GameObject> temp = new KeyValuePair<bool, GameObject>(act, obj);
-        list.Add(temp);
+        list.Add(new KeyValuePair<bool, GameObject>(act, obj));
     }
     /// <summary>
     /// 显示同一类型的ui,显示后另一个会隐藏

@@ -42,8 +42,7 @@ public class pointguangyuan : MonoBehaviour
     {
         // The skybox material is loaded by name from a Resources folder; if it is not found, the
         // skybox is set to null.
-        Material temp = Resources.Load(skyboxname[Singleton<data>.Instance.tietuID], typeof(Material)) as Material;
-        RenderSettings.skybox = temp;
+        RenderSettings.skybox = Resources.Load(skyboxname[Singleton<data>.Instance.tietuID], typeof(Material)) as Material;
         Resources.UnloadUnusedAssets();
     }
 

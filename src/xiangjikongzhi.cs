@@ -90,7 +90,7 @@ public class xiangjikongzhi : Entrust
             // Hides the parent of the hit collider, so each obstacle collider must sit under a
             // parent.
             hit.collider.gameObject.transform.parent.gameObject.SetActive(false);
-            GameObject xl = Instantiate(lizi, hit.point, Quaternion.identity) as GameObject;
+            GameObject xl = Instantiate(lizi, hit.point, Quaternion.identity);
             Destroy(xl, 1);
         }
     }
