@@ -33,7 +33,7 @@ public class List: MonoBehaviour {
     // Update is called once per frame
     void Update () {
         Monitor();
-        Romove();
+        Snap();
     }
     void Monitor() {
         // The gap shrinks 10% per frame: 100 from the target leaves 90, then 81.
@@ -52,7 +52,7 @@ public class List: MonoBehaviour {
             trig = 1;
         }
     }
-    void Romove() {
+    void Snap() {
         if (trig == 1) {
             // A drag past a tenth of the width changes panel; with Wide 800 that is 80 units.
             if (SlideTrig.localPosition.x < -Wide / 10) {

@@ -21,7 +21,7 @@ public class buildscene : MonoBehaviour
     public bool start;
     private _Point pot; //随机坐标点
     private float t;//控制点相差值
-    private float tpt;
+    private float startSpeed;
     public float speed=0.1f;
 
     private void Awake()
@@ -44,7 +44,7 @@ public class buildscene : MonoBehaviour
 
     void Start()
     {
-        tpt = speed;
+        startSpeed = speed;
         //生成障碍物
         for (int i = 0; i < ob.Length; i++)
         {
@@ -89,7 +89,7 @@ public class buildscene : MonoBehaviour
                 // is recycled and a new one is added ahead.
                 if (tm <= 1)
                 {
-                    xj.weizhi = Singleton<Formula>.Instance.Bser(pot.pos[0], pot.pos[1], pot.pos[2], tm);
+                    xj.weizhi = Singleton<Formula>.Instance.Bezier(pot.pos[0], pot.pos[1], pot.pos[2], tm);
                 }
                 else {
                     yichuxs();
@@ -98,7 +98,7 @@ public class buildscene : MonoBehaviour
                     // is lost at the join, e.g. tm 1.04 with t 0.5 gives 0.02.
                     tm -= 1;
                     tm *= t;
-                    xj.weizhi = Singleton<Formula>.Instance.Bser(pot.pos[0], pot.pos[1], pot.pos[2], tm);
+                    xj.weizhi = Singleton<Formula>.Instance.Bezier(pot.pos[0], pot.pos[1], pot.pos[2], tm);
                 }
                 // t halves progress on Vertical segments, so they take twice as long at the same
                 // speed.
@@ -199,7 +199,7 @@ public class buildscene : MonoBehaviour
     /// </summary>
     void chongxiks()
     {
-        speed = tpt;
+        speed = startSpeed;
         Singleton<data>.Instance.chengji = 0;
         //移除已经生成的物体
         while (xsobj.Count > 0)

@@ -36,9 +36,9 @@ public class pointguangyuan : MonoBehaviour
         // tietuID must be a valid index into both tietu and skyboxname.
         materitl.SetTexture("_MainTex",tietu[Singleton<data>.Instance.tietuID]);
         material2.SetTexture("_MainTex",tietu[Singleton<data>.Instance.tietuID]);
-        SetMateritl();
+        SetSkybox();
     }
-   void SetMateritl()
+   void SetSkybox()
     {
         // The skybox material is loaded by name from a Resources folder; if it is not found, the
         // skybox is set to null.

@@ -35,7 +35,7 @@ public class xiangjikongzhi : Entrust
     {
         Singleton<UiOperation>.Instance.AddDelegate(data.State.Pause, delegate
         {
-            zantin();
+            zanting();
         });
         Singleton<UiOperation>.Instance.AddDelegate(data.State.Continue, delegate
         {
@@ -160,7 +160,7 @@ public class xiangjikongzhi : Entrust
 
     }
     //游戏暂停
-    void zantin()
+    void zanting()
     {
         start = false;
         runfunction("Pause", key);

@@ -17,7 +17,7 @@ public class GameTests
     public GameTests()
     {
         foreach (Type singleton in new[] { typeof(Singleton<UiOperation>), typeof(Singleton<data>) })
-            singleton.GetField("Initia", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            singleton.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         PlayerPrefs.DeleteAll();
         Console.SetOut(output);
         Scene.Load();
@@ -331,7 +331,7 @@ public class GameTests
     {
         Formula formula = Singleton<Formula>.Instance;
         Vector3 a = new Vector3(0, 0, 0), b = new Vector3(2, 2, 0), c = new Vector3(4, 0, 0);
-        Assert.Equal(new Vector3(2, 1, 0), formula.Bser(a, b, c, 0.5f));
-        Assert.Equal(c, formula.Bser(a, b, c, 1));
+        Assert.Equal(new Vector3(2, 1, 0), formula.Bezier(a, b, c, 0.5f));
+        Assert.Equal(c, formula.Bezier(a, b, c, 1));
     }
 }
